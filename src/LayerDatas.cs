@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DrateRio
+{
+    /// <summary>
+    /// Handle to one layer of a MotionDatas; every call passes Index so changes go only to that
+    /// layer. Being a struct, copies refer to the same Datas and layer.
+    /// </summary>
+    public struct LayerDatas : LayerAgent
+    {
+        /// <summary>
+        /// Layer number written into the motion parameters and passed to every core call.
+        /// </summary>
+        int Index { get; set; }
+        MotionDatas Datas;
+
+        public LayerDatas(int index, MotionDatas datas)
+        {
+            Index = index;
+            Datas = datas;
+        }
+
+        /// <summary>
+        /// A null param falls back to default settings. The layer in the param is always
+        /// overwritten with Index, so a layer set by the caller is ignored.
+        /// </summary>
+        public void Play(AnimationClip clip, AnimationParam param = null, FinishedDelegate finish = null)
+        {
+            if (param == null)
+            {
+                param = new AnimationParam();
+            }
+            // Parameters are set up before Play so the clip starts with the new loop, speed and
+            // time settings.
+            var p = param.GetMotionParam( );
+            p.Layer = Index;
+            MotionCore.InitParam(Datas, p);
+            MotionPlayer.Play(Datas, Index, clip, finish);
+        }
+
+        /// <summary>
+        /// Loads the clip by guid without waiting. Only the last requested guid plays; a request
+        /// made later turns earlier pending ones into failures.
+        /// </summary>
+        public void Play(string guid, AnimationParam param = null, FinishedDelegate finish = null)
+        {
+            // Marks this guid as the latest request, so a load that finishes late can tell it was
+            // overridden.
+            Datas.ReadingGUID = guid;
+            if (param == null)
+            {
+                param = new AnimationParam();
+            }
+            var p = param.GetMotionParam();
+            p.Layer = Index;
+            // The lambda cannot capture a struct's own members, so Datas and Index are copied
+            // first.
+            var temp = Datas;
+            int idx = Index;
+            BrariRia.GetAnimationClip(guid, (data) =>
+            {
+                // Plays only if no newer guid was requested while this one was loading.
+                if (temp.ReadingGUID == guid)
+                {
+                    MotionCore.InitParam(temp, p);
+                    MotionPlayer.Play(temp, idx, data, finish);
+                }
+                else
+                {
+                    // The replaced request still gets a failed finish, so callers are never left
+                    // waiting.
+                    finish?.Invoke(new FinishData { Success = false, Error = "被后续动画覆盖" });
+                }
+            }, (err) =>
+            {
+                finish?.Invoke(new FinishData { Success = false, Error = err });
+            });
+        }
+
+        /// <summary>
+        /// Changes the clip but keeps this layer's current parameters, unlike Play.
+        /// </summary>
+        public void SetAnimation(AnimationClip clip, FinishedDelegate finish = null)
+        {
+            MotionPlayer.ChangeAnimation(Datas, Index, clip, finish);
+        }
+
+        /// <summary>
+        /// Unlike Play(string), there is no latest-request check here, so when loads overlap, the
+        /// clip that finishes loading last wins.
+        /// </summary>
+        public void SetAnimation(string guid, FinishedDelegate finish = null)
+        {
+            var temp = Datas;
+            int idx = Index;
+            BrariRia.GetAnimationClip(guid, (data) =>
+            {
+                MotionPlayer.ChangeAnimation(temp, idx, data, finish);
+            }, (err) =>
+            {
+                finish?.Invoke(new FinishData { Success = false, Error = err });
+            });
+        }
+
+        public void SetSpeed(float speed)
+        {
+            MotionCore.SetParam(Datas, Index, ParamType.Speed, speed);
+        }
+
+        public void SetLoop(bool loop)
+        {
+            MotionCore.SetParam(Datas, Index, ParamType.Loop, loop);
+        }
+
+        public void SetReverse(bool reverse)
+        {
+            MotionCore.SetParam(Datas, Index, ParamType.Reverse, reverse);
+        }
+
+        /// <summary>
+        /// Only the listed skeleton parts are driven by this layer.
+        /// </summary>
+        public void SetMask(List<SkeletonPart> mask)
+        {
+            var skeleton = new Skeleton(mask);
+            MotionCore.SetParam(Datas, Index, ParamType.Skeleton, skeleton);
+        }
+
+        public void SetPlayOnceCallback(ProgressDelegate callback)
+        {
+            MotionCore.SetParam(Datas, Index, ParamType.PlayOnceCallback, callback);
+        }
+
+        public void SetStartTime(float time)
+        {
+            MotionCore.SetParam(Datas, Index, ParamType.Begin, time);
+        }
+
+        public void SetEndTime(float time)
+        {
+            MotionCore.SetParam(Datas, Index, ParamType.End, time);
+        }
+
+        public void SetTime(float time)
+        {
+            MotionCore.SetCurrentTime(Datas, Index, time);
+        }
+        public float GetTime()
+        {
+            return MotionCore.GetCurrentTime(Datas, Index);
+        }
+
+        public AnimationClip GetAnimation()
+        {
+            return MotionCore.GetAnimationClip(Datas, Index);
+        }
+        public void Stop()
+        {
+            MotionCore.Stop(Datas, Index);
+        }
+
+        public void Pause()
+        {
+            MotionCore.Pause(Datas, Index);
+        }
+
+        public void Resume()
+        {
+            MotionCore.Resume(Datas, Index);
+        }
+    }
+}
