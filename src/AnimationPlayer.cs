@@ -58,8 +58,7 @@ namespace DrateRio
                 agent.SetAnimatorState(enable);
                 if (finish != null)
                 {
-                    // A default FinishData is reported here, not the success value.
-                    finish(new FinishData());
+                    finish(new FinishData(true, ""));
                 }
             }
             return agent;
@@ -349,8 +348,6 @@ namespace DrateRio
             }
             MotionDatas datas = go.GetAnimationDatas();
             MotionCore.Init(datas);
-            // Unlike the other getters, success does not call finish, so callers only learn of
-            // success from the returned value.
             if (!DynamicBoneCore.Init(datas))
             {
                 if (finish != null)
@@ -364,6 +361,7 @@ namespace DrateRio
                 return null;
             }
             DynamicBoneAgent agent = new DynamicBoneDatas(datas); ;
+            if (finish != null) finish(new FinishData(true, ""));
             return agent;
         }
         public static MotionEditAgent GetMotionEditAgent(GameObject go, FinishedDelegate finish = null)

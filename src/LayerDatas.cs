@@ -59,7 +59,7 @@ namespace DrateRio
             // first.
             var temp = Datas;
             int idx = Index;
-            BrariRia.GetAnimationClip(guid, (data) =>
+            AnimationNDR.GetAnimationClip(guid, (data) =>
             {
                 // Plays only if no newer guid was requested while this one was loading.
                 if (temp.ReadingGUID == guid)
@@ -95,7 +95,7 @@ namespace DrateRio
         {
             var temp = Datas;
             int idx = Index;
-            BrariRia.GetAnimationClip(guid, (data) =>
+            AnimationNDR.GetAnimationClip(guid, (data) =>
             {
                 MotionPlayer.ChangeAnimation(temp, idx, data, finish);
             }, (err) =>

@@ -120,8 +120,8 @@ namespace DrateRio
         /// <param name="assetType">资源类型</param>
         public bool Play(string input, AssetType assetType, FinishedDelegate finish = null)
         {
-            // Any non-Animation asset type is treated as audio.
-            if (assetType == AssetType.Animation)
+            // Any non-AnimationClip asset type is treated as audio.
+            if (assetType == AssetType.AnimationClip)
             {
                 return PlayAnimation(input, null,finish);
             }

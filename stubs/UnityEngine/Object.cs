@@ -1,0 +1,40 @@
+// Stand-in for the Unity engine, not the engine itself: only the members this project calls.
+namespace UnityEngine
+{
+    public class Object
+    {
+        public string name { get; set; }
+
+        /// <summary>
+        /// Takes a GameObject and everything under it out of the scene.
+        /// </summary>
+        public static void Destroy(Object obj)
+        {
+            GameObject go = obj as GameObject;
+            if (go == null) return;
+            foreach (Transform t in go.GetComponentsInChildren<Transform>()) GameObject.scene.Remove(t.gameObject);
+            go.transform.parent = null;
+        }
+    }
+
+    public class Component : Object
+    {
+        public GameObject gameObject { get; internal set; }
+        public Transform transform => gameObject.transform;
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
+        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
+        public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
+    }
+
+    public class Behaviour : Component
+    {
+        public bool enabled { get; set; } = true;
+    }
+
+    /// <summary>
+    /// Its Update and LateUpdate, private or not, are called by Engine.RunFrame.
+    /// </summary>
+    public class MonoBehaviour : Behaviour
+    {
+    }
+}
