@@ -4,13 +4,14 @@ namespace DrateRio
 {
     /// <summary>
     /// Turns the spine, then the head, then the eyes so that each one's forward (+z) points more
-    /// toward the target.
+    /// toward the target. A bone that nothing animated since the last frame is turned from the
+    /// pose it had before, so the turn does not add up frame by frame.
     /// </summary>
     internal class LookAtIK : LookAtIKAgent
     {
-        readonly Transform[] body;
-        readonly Transform[] head;
-        readonly Transform[] eyes;
+        readonly Transform[] bones;
+        readonly Quaternion[] pose;
+        readonly Quaternion[] written;
         bool active;
         Vector3 point;
         GameObject follow;
@@ -18,9 +19,9 @@ namespace DrateRio
 
         internal LookAtIK(Animator animator)
         {
-            body = new[] { animator.GetBoneTransform(HumanBodyBones.Spine) };
-            head = new[] { animator.GetBoneTransform(HumanBodyBones.Head) };
-            eyes = new[] { animator.GetBoneTransform(HumanBodyBones.LeftEye), animator.GetBoneTransform(HumanBodyBones.RightEye) };
+            bones = new[] { animator.GetBoneTransform(HumanBodyBones.Spine), animator.GetBoneTransform(HumanBodyBones.Head), animator.GetBoneTransform(HumanBodyBones.LeftEye), animator.GetBoneTransform(HumanBodyBones.RightEye) };
+            pose = new Quaternion[bones.Length];
+            written = new Quaternion[bones.Length];
         }
 
         public void LookAt(Vector3 pos)
@@ -49,6 +50,7 @@ namespace DrateRio
 
         public bool Stop()
         {
+            Restore();
             active = false;
             follow = null;
             return true;
@@ -57,26 +59,41 @@ namespace DrateRio
         internal void Apply()
         {
             if (!active) return;
+            Restore();
             Vector3 target = follow != null ? follow.transform.position : point;
-            Turn(body, target, weight * bodyWeight, clampWeight);
-            Turn(head, target, weight * headWeight, clampWeightHead);
-            Turn(eyes, target, weight * eyesWeight, clampWeightEyes);
+            float[] amounts = { weight * bodyWeight, weight * headWeight, weight * eyesWeight, weight * eyesWeight };
+            float[] clamps = { clampWeight, clampWeightHead, clampWeightEyes, clampWeightEyes };
+            for (int i = 0; i < bones.Length; i++)
+            {
+                if (bones[i] == null) continue;
+                pose[i] = bones[i].localRotation;
+                Turn(bones[i], target, amounts[i], clamps[i]);
+                written[i] = bones[i].localRotation;
+            }
         }
 
         /// <summary>
-        /// Turns each bone by amount of the way to the target, at most (1 - clamp) * 180 degrees.
+        /// Puts back the pose of each bone still as this IK left it.
         /// </summary>
-        static void Turn(Transform[] bones, Vector3 target, float amount, float clamp)
+        void Restore()
         {
-            foreach (Transform bone in bones)
+            for (int i = 0; i < bones.Length; i++)
             {
-                if (bone == null || amount <= 0f) continue;
-                Quaternion full = Quaternion.FromToRotation(bone.rotation * Vector3.forward, target - bone.position);
-                float angle = Quaternion.Angle(Quaternion.identity, full);
-                float limit = 180f * (1f - Mathf.Clamp01(clamp));
-                float t = angle > 0f ? Mathf.Min(Mathf.Clamp01(amount), limit / angle) : 0f;
-                bone.rotation = Quaternion.Slerp(Quaternion.identity, full, t) * bone.rotation;
+                if (bones[i] != null && bones[i].localRotation.Equals(written[i])) bones[i].localRotation = pose[i];
             }
+        }
+
+        /// <summary>
+        /// Turns the bone by amount of the way to the target, at most (1 - clamp) * 180 degrees.
+        /// </summary>
+        static void Turn(Transform bone, Vector3 target, float amount, float clamp)
+        {
+            if (amount <= 0f) return;
+            Quaternion full = Quaternion.FromToRotation(bone.rotation * Vector3.forward, target - bone.position);
+            float angle = Quaternion.Angle(Quaternion.identity, full);
+            float limit = 180f * (1f - Mathf.Clamp01(clamp));
+            float t = angle > 0f ? Mathf.Min(Mathf.Clamp01(amount), limit / angle) : 0f;
+            bone.rotation = Quaternion.Slerp(Quaternion.identity, full, t) * bone.rotation;
         }
     }
 }

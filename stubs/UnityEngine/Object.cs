@@ -4,17 +4,6 @@ namespace UnityEngine
     public class Object
     {
         public string name { get; set; }
-
-        /// <summary>
-        /// Takes a GameObject and everything under it out of the scene.
-        /// </summary>
-        public static void Destroy(Object obj)
-        {
-            GameObject go = obj as GameObject;
-            if (go == null) return;
-            foreach (Transform t in go.GetComponentsInChildren<Transform>()) GameObject.scene.Remove(t.gameObject);
-            go.transform.parent = null;
-        }
     }
 
     public class Component : Object

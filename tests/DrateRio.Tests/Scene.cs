@@ -67,15 +67,24 @@ namespace DrateRio.Tests
             return clip;
         }
 
+        public static void Near(Vector3 expected, Vector3 actual)
+        {
+            Assert.True(Vector3.Distance(expected, actual) < 1e-3f, "expected " + expected + ", was " + actual);
+        }
+
         public static void Frames(int count, float deltaTime = 0.1f)
         {
             for (int i = 0; i < count; i++) Engine.RunFrame(deltaTime);
         }
 
-        public static string TempDir()
+        /// <summary>
+        /// A new folder for resource files, which is also where AnimationNDR looks.
+        /// </summary>
+        public static string NdrDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), "draterio-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
+            AnimationNDR.BaseUrl = new Uri(dir + "/").AbsoluteUri;
             return dir;
         }
 
