@@ -44,7 +44,7 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequest
     {
-        public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
+        public enum Result { Success, ConnectionError, ProtocolError, DataProcessingError }
 
         static readonly List<UnityWebRequestAsyncOperation> sent = new List<UnityWebRequestAsyncOperation>();
         static readonly HttpClient http = new HttpClient();
