@@ -24,7 +24,7 @@ namespace DrateRio
         internal static bool Init(MotionDatas datas, GameObject head)
         {
             SkinnedMeshRenderer smr = head.GetComponent<SkinnedMeshRenderer>();
-            if (smr == null || smr.sharedMesh == null) return false;
+            if (smr == null) return false;
             datas.Head = smr;
             if (datas.Audio == null) datas.Audio = datas.gameObject.AddComponent<AudioSource>();
             if (datas.MorpherLayerIndex < 0) datas.MorpherLayerIndex = datas.AddNewLayer();

@@ -14,9 +14,9 @@ namespace DrateRio
         internal static void Play(MotionDatas datas, int layer, AnimationClip clip, FinishedDelegate finish)
         {
             MotionLayer l = MotionCore.GetLayer(datas, layer);
-            if (clip == null || l == null)
+            if (clip == null)
             {
-                if (finish != null) finish(new FinishData(false, clip == null ? "clip is null" : "layer not found"));
+                if (finish != null) finish(new FinishData(false, "clip is null"));
                 return;
             }
             MotionCore.Report(l, false, "被后续动画覆盖");

@@ -19,7 +19,6 @@ namespace UnityEngine
 
     public class BoxCollider : Component
     {
-        public Vector3 center { get; set; }
         public Vector3 size { get; set; } = new Vector3(1f, 1f, 1f);
     }
 
@@ -38,7 +37,7 @@ namespace UnityEngine
             {
                 foreach (BoxCollider box in go.components.OfType<BoxCollider>())
                 {
-                    Vector3 min = box.transform.position + box.center - box.size * 0.5f;
+                    Vector3 min = box.transform.position - box.size * 0.5f;
                     Vector3 max = min + box.size;
                     float near = 0f, far = best;
                     for (int axis = 0; axis < 3 && near <= far; axis++)
