@@ -30,10 +30,10 @@ namespace DrateRio
             if (layer != null) layer.Param = param;
         }
 
-        internal static bool SetParam(MotionDatas datas, int layer, ParamType type, object value)
+        internal static void SetParam(MotionDatas datas, int layer, ParamType type, object value)
         {
             MotionLayer l = GetLayer(datas, layer);
-            if (l == null) return false;
+            if (l == null) return;
             MotionParam p = l.Param;
             switch (type)
             {
@@ -45,7 +45,6 @@ namespace DrateRio
                 case ParamType.Begin: p.StartTime = (float)value; break;
                 case ParamType.End: p.EndTime = (float)value; break;
             }
-            return true;
         }
 
         internal static bool SetAllParam(MotionDatas datas, ParamType type, object value)

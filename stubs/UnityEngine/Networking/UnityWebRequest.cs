@@ -49,7 +49,7 @@ namespace UnityEngine.Networking
         static readonly List<UnityWebRequestAsyncOperation> sent = new List<UnityWebRequestAsyncOperation>();
         static readonly HttpClient http = new HttpClient();
 
-        public string url { get; }
+        readonly string url;
         public DownloadHandler downloadHandler { get; }
         public Result result { get; private set; }
         public string error { get; private set; }
