@@ -39,9 +39,10 @@ namespace DrateRio
         }
         public LayerAgent Play(string guid,AnimationParam param, FinishedDelegate finish = null)
         {
-            // Records the latest requested id so a slower earlier load cannot override a newer
-            // Play.
-            this.ReadingGUID = guid;
+            // Records this request as the latest of the layer so a slower earlier load cannot
+            // override a newer Play.
+            object request = new object();
+            this.ReadingGUID[DefaultIndex] = request;
             AnimationDatas that = this;
             if(param == null)
             {
@@ -52,12 +53,12 @@ namespace DrateRio
             {
                 // Only the most recent request plays; an older load that arrives late reports
                 // failure "被后续动画覆盖" to its own finish.
-                if (this.ReadingGUID == guid)
+                if (this.ReadingGUID[DefaultIndex] == request)
                 {
                     MotionCore.InitParam(that, motionParams);
                     MotionPlayer.Play(that, DefaultIndex, data, finish);
-                    // Cleared so a later repeat of the same id is treated as new.
-                    this.ReadingGUID = "";
+                    // Cleared as nothing is loading for the layer now.
+                    this.ReadingGUID[DefaultIndex] = null;
                 }else
                 {
                     if (finish != null)
@@ -91,6 +92,8 @@ namespace DrateRio
                 param = new AnimationParam();
             }
             MotionParam motionParams = param.GetMotionParam();
+            // A clip played directly replaces a guid still loading for the layer.
+            that.ReadingGUID[DefaultIndex] = null;
             MotionCore.InitParam(that, motionParams);
             MotionPlayer.Play(that, DefaultIndex, clip, finish);
             return new LayerDatas(DefaultIndex, that);

@@ -36,19 +36,22 @@ namespace DrateRio
             // time settings.
             var p = param.GetMotionParam( );
             p.Layer = Index;
+            // A clip played directly replaces a guid still loading for the layer.
+            Datas.ReadingGUID[Index] = null;
             MotionCore.InitParam(Datas, p);
             MotionPlayer.Play(Datas, Index, clip, finish);
         }
 
         /// <summary>
-        /// Loads the clip by guid without waiting. Only the last requested guid plays; a request
-        /// made later turns earlier pending ones into failures.
+        /// Loads the clip by guid without waiting. Only the last request of this layer plays; a
+        /// request made later on the layer turns earlier pending ones into failures.
         /// </summary>
         public void Play(string guid, AnimationParam param = null, FinishedDelegate finish = null)
         {
-            // Marks this guid as the latest request, so a load that finishes late can tell it was
-            // overridden.
-            Datas.ReadingGUID = guid;
+            // Marks this request as the layer's latest, so a load that finishes late can tell it
+            // was overridden.
+            object request = new object();
+            Datas.ReadingGUID[Index] = request;
             if (param == null)
             {
                 param = new AnimationParam();
@@ -61,8 +64,8 @@ namespace DrateRio
             int idx = Index;
             AnimationNDR.GetAnimationClip(guid, (data) =>
             {
-                // Plays only if no newer guid was requested while this one was loading.
-                if (temp.ReadingGUID == guid)
+                // Plays only if no newer request was made on the layer while this one was loading.
+                if (temp.ReadingGUID[idx] == request)
                 {
                     MotionCore.InitParam(temp, p);
                     MotionPlayer.Play(temp, idx, data, finish);

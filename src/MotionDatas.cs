@@ -10,7 +10,11 @@ namespace DrateRio
     /// </summary>
     public class MotionDatas : MonoBehaviour
     {
-        internal string ReadingGUID;
+        /// <summary>
+        /// Per layer, the latest guid request still loading; a load plays only while it is the
+        /// latest of its layer.
+        /// </summary>
+        internal readonly Dictionary<int, object> ReadingGUID = new Dictionary<int, object>();
         internal Animator Animator;
         internal readonly List<MotionLayer> Layers = new List<MotionLayer>();
 

@@ -36,6 +36,27 @@ namespace DrateRio.Tests
         }
 
         [Fact]
+        public void PlayByGuid_IsOverriddenOnlyByALaterPlayOnItsOwnLayer()
+        {
+            AnimationPlayer.Play(avatar, Walk, new AnimationParam(), heard.Add);
+            AnimationPlayer.Play(avatar, Walk, new AnimationParam { Speed = 2f });
+            Scene.Frames(1);
+            Assert.Equal(0.4f, Hips.localPosition.x, 3);
+
+            LayerAgent upper = AnimationPlayer.GetAgent(avatar).PlayWith(Scene.Clip("Hips", "localPosition.y", 0, 1, 1, 1), null);
+            upper.Play(Jump, null, heard.Add);
+            AnimationPlayer.Play(avatar, Walk, new AnimationParam());
+            Scene.Frames(1);
+            Assert.Equal(new Vector3(0.2f, 3f, 0f), Hips.localPosition);
+
+            AnimationPlayer.Play(avatar, Walk, new AnimationParam(), heard.Add);
+            AnimationPlayer.Play(avatar, Scene.Clip("Hips", "localPosition.x", 0, -1, 1, -1), new AnimationParam());
+            Scene.Frames(1);
+            Assert.Equal(-1f, Hips.localPosition.x, 3);
+            Assert.Equal(new[] { new FinishData(false, "被后续动画覆盖"), new FinishData(false, "被后续动画覆盖") }, heard);
+        }
+
+        [Fact]
         public void PlayWithGuid_AndLayerAgentPlayAndSetAnimationByGuid_PlayTheLoadedClip()
         {
             LayerAgent layer = AnimationPlayer.GetAgent(avatar).PlayWith(Walk, null, heard.Add);
