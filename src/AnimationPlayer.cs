@@ -128,11 +128,11 @@ namespace DrateRio
             if(head == null)
             {
                 // With no head given, the first skinned mesh with blend shapes under go is used; a
-                // mesh-less renderer throws here.
+                // mesh-less renderer is passed over.
                 SkinnedMeshRenderer[] smrs = go.GetComponentsInChildren<SkinnedMeshRenderer>();
                 foreach (var smr in smrs)
                 {
-                    if (smr.sharedMesh.blendShapeCount > 0)
+                    if (smr.sharedMesh != null && smr.sharedMesh.blendShapeCount > 0)
                     {
                         head = smr.gameObject;
                         break;
