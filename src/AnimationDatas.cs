@@ -125,7 +125,7 @@ namespace DrateRio
                     });
                 }
             });
-            return new LayerDatas(layer, that); ;
+            return new LayerDatas(layer, that);
         }
         public LayerAgent PlayWith(AnimationClip clip, AnimationParam param, FinishedDelegate finish = null)
         {

@@ -360,7 +360,7 @@ namespace DrateRio
                 }
                 return null;
             }
-            DynamicBoneAgent agent = new DynamicBoneDatas(datas); ;
+            DynamicBoneAgent agent = new DynamicBoneDatas(datas);
             if (finish != null) finish(new FinishData(true, ""));
             return agent;
         }

@@ -82,7 +82,7 @@ namespace DrateRio
             {
                 if (finish != null)
                 {
-                    finish(new FinishData() { Success = false, Error = err });;
+                    finish(new FinishData() { Success = false, Error = err });
                 }
             };
             // Copy of the struct for the success lambda.
@@ -102,7 +102,7 @@ namespace DrateRio
             {
                 if (finish != null)
                 {
-                    finish(new FinishData() { Success = false, Error = "输入错误，播放新动画失败" });;
+                    finish(new FinishData() { Success = false, Error = "输入错误，播放新动画失败" });
                 }
                 return false;
             }
@@ -137,7 +137,7 @@ namespace DrateRio
             {
                 if (finish != null)
                 {
-                    finish(new FinishData() { Success = false, Error = err });;
+                    finish(new FinishData() { Success = false, Error = err });
                 }
             };
             MorpherDatas that = this;
@@ -154,7 +154,7 @@ namespace DrateRio
             {
                 if (finish != null)
                 {
-                    finish(new FinishData() { Success = false, Error = "输入错误，播放新动画失败" });;
+                    finish(new FinishData() { Success = false, Error = "输入错误，播放新动画失败" });
                 }
                 return false;
             }
