@@ -43,7 +43,6 @@ namespace DrateRio
             // override a newer Play.
             object request = new object();
             this.ReadingGUID[DefaultIndex] = request;
-            AnimationDatas that = this;
             if(param == null)
             {
                 param = new AnimationParam();
@@ -55,8 +54,8 @@ namespace DrateRio
                 // failure "被后续动画覆盖" to its own finish.
                 if (this.ReadingGUID[DefaultIndex] == request)
                 {
-                    MotionCore.InitParam(that, motionParams);
-                    MotionPlayer.Play(that, DefaultIndex, data, finish);
+                    MotionCore.InitParam(this, motionParams);
+                    MotionPlayer.Play(this, DefaultIndex, data, finish);
                     // Cleared as nothing is loading for the layer now.
                     this.ReadingGUID[DefaultIndex] = null;
                 }else
@@ -82,28 +81,26 @@ namespace DrateRio
                 }
             });
             // Returned at once while the clip may still be loading.
-            return new LayerDatas(DefaultIndex, that);
+            return new LayerDatas(DefaultIndex, this);
         }
         public LayerAgent Play(AnimationClip clip, AnimationParam param, FinishedDelegate finish = null)
         {
-            var that = this;
             if (param == null)
             {
                 param = new AnimationParam();
             }
             MotionParam motionParams = param.GetMotionParam();
             // A clip played directly replaces a guid still loading for the layer.
-            that.ReadingGUID[DefaultIndex] = null;
-            MotionCore.InitParam(that, motionParams);
-            MotionPlayer.Play(that, DefaultIndex, clip, finish);
-            return new LayerDatas(DefaultIndex, that);
+            ReadingGUID[DefaultIndex] = null;
+            MotionCore.InitParam(this, motionParams);
+            MotionPlayer.Play(this, DefaultIndex, clip, finish);
+            return new LayerDatas(DefaultIndex, this);
         }
         public LayerAgent PlayWith(string guid, AnimationParam param, FinishedDelegate finish = null)
         {
-            AnimationDatas that = this;
             // A fresh layer is created per call even if loading later fails, so each failed
             // PlayWith still leaves one more layer.
-            int layer = that.AddNewLayer();
+            int layer = AddNewLayer();
             if (param == null)
             {
                 param = new AnimationParam();
@@ -113,8 +110,8 @@ namespace DrateRio
             mParams.Layer = layer;
             AnimationNDR.GetAnimationClip(guid, (AnimationClip data) =>
             {
-                MotionCore.InitParam(that, mParams);
-                MotionPlayer.Play(that, layer, data, finish);
+                MotionCore.InitParam(this, mParams);
+                MotionPlayer.Play(this, layer, data, finish);
             }, (string err) =>{
                 if(finish != null)
                 {
@@ -125,21 +122,20 @@ namespace DrateRio
                     });
                 }
             });
-            return new LayerDatas(layer, that);
+            return new LayerDatas(layer, this);
         }
         public LayerAgent PlayWith(AnimationClip clip, AnimationParam param, FinishedDelegate finish = null)
         {
-            var that = this;
-            int layer = that.AddNewLayer();
+            int layer = AddNewLayer();
             if (param == null)
             {
                 param = new AnimationParam();
             }
             MotionParam mParams = param.GetMotionParam();
             mParams.Layer = layer;
-            MotionCore.InitParam(that, mParams);
-            MotionPlayer.Play(that, layer, clip, finish);
-            return new LayerDatas(layer, that);
+            MotionCore.InitParam(this, mParams);
+            MotionPlayer.Play(this, layer, clip, finish);
+            return new LayerDatas(layer, this);
         }
         public bool SetAnimatorState(bool enable)
         {
