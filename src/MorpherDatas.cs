@@ -208,9 +208,7 @@ namespace DrateRio
 
         public LayerAgent GetAnimationLayerAgent()
         {
-            // Cast assumes the wrapped MotionDatas is an AnimationDatas, which is true for agents
-            // built by AnimationPlayer.
-            return new LayerDatas(Datas.MorpherLayerIndex,(AnimationDatas)Datas);
+            return new LayerDatas(Datas.MorpherLayerIndex,Datas);
         }
         /// <summary>
         /// 停止Morpher动画
