@@ -328,9 +328,9 @@ namespace DrateRio
                 }
                 return null;
             }
-            IKDatas iKDatas = new IKDatas(datas);
+            IKDatas ikDatas = new IKDatas(datas);
             if (finish != null) finish(new FinishData(true, ""));
-            return iKDatas;
+            return ikDatas;
         }
         public static DynamicBoneAgent GetDynamicBoneAgent(GameObject go, FinishedDelegate finish = null)
         {
