@@ -60,15 +60,15 @@ namespace DrateRio
             p.Layer = Index;
             // The lambda cannot capture a struct's own members, so Datas and Index are copied
             // first.
-            var temp = Datas;
+            var datas = Datas;
             int idx = Index;
             AnimationNDR.GetAnimationClip(guid, (data) =>
             {
                 // Plays only if no newer request was made on the layer while this one was loading.
-                if (temp.ReadingGUID[idx] == request)
+                if (datas.ReadingGUID[idx] == request)
                 {
-                    MotionCore.InitParam(temp, p);
-                    MotionPlayer.Play(temp, idx, data, finish);
+                    MotionCore.InitParam(datas, p);
+                    MotionPlayer.Play(datas, idx, data, finish);
                 }
                 else
                 {
@@ -96,11 +96,11 @@ namespace DrateRio
         /// </summary>
         public void SetAnimation(string guid, FinishedDelegate finish = null)
         {
-            var temp = Datas;
+            var datas = Datas;
             int idx = Index;
             AnimationNDR.GetAnimationClip(guid, (data) =>
             {
-                MotionPlayer.ChangeAnimation(temp, idx, data, finish);
+                MotionPlayer.ChangeAnimation(datas, idx, data, finish);
             }, (err) =>
             {
                 finish?.Invoke(new FinishData { Success = false, Error = err });
